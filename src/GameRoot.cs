@@ -35,6 +35,7 @@ public class GameRoot : MonoBehaviour
         gameData.LoadData();
         effMgr.Initial();
         gameData.GameInitial();
+        gameLogic.GameStart();
     }
 
     // Update is called once per frame

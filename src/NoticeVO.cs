@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class NoticeVO
+{
+    public string id;
+    public string desc;
+}
