@@ -39,7 +39,11 @@ public class GameTests
             Engine.Run(5);
             Assert.Equal(food + s.gameData.GetValue<int>("foodUD"), s.gameData.GetValue<int>("food"));
             if (tick <= 15 && events[tick - 1] != null)
-                Assert.Equal(s.gameData.GetEvent(events[tick - 1]).title, s.mainWin.txtTitle.text);
+            {
+                var evt = s.gameData.GetEvent(events[tick - 1]);
+                Assert.Equal(evt.title, s.mainWin.txtTitle.text);
+                Assert.StartsWith(s.mainWin.txtMain.text, evt.desc);
+            }
             Assert.Equal(tick == 16, s.end.activeSelf);
         }
         Assert.False(s.game.activeSelf);

@@ -44,16 +44,16 @@ namespace UnityEngine
             Time.time = s_frame++ * Step;
             Time.deltaTime = Step;
             var behaviours = s_objects.SelectMany(g => g.m_components.OfType<MonoBehaviour>()).ToList();
-            foreach (var mb in behaviours.Where(b => b.m_state == 1 && b.alive))
+            foreach (var mb in behaviours.Where(b => b.m_state == 1 && b.gameObject.activeInHierarchy))
             {
                 mb.m_state = 2;
                 mb.call("Start");
             }
-            foreach (var mb in behaviours.Where(b => b.m_state == 2 && b.alive))
+            foreach (var mb in behaviours.Where(b => b.m_state == 2 && b.gameObject.activeInHierarchy))
                 mb.call("Update");
             foreach (var routine in s_routines.ToList())
             {
-                if (!routine.m_owner.alive)
+                if (!routine.m_owner.gameObject.activeInHierarchy)
                     s_routines.Remove(routine);
                 else if (Time.time >= routine.m_wake - 0.001f)
                     resume(routine);
@@ -76,7 +76,7 @@ namespace UnityEngine
                 return;
             foreach (var mb in s_objects.SelectMany(g => g.m_components.OfType<MonoBehaviour>()).ToList())
             {
-                if (mb.m_state == 0 && mb.alive)
+                if (mb.m_state == 0 && mb.gameObject.activeInHierarchy)
                 {
                     mb.m_state = 1;
                     mb.call("Awake");

@@ -27,14 +27,9 @@ namespace UnityEngine
             return clone;
         }
 
+        // Only game objects are destroyed here.
         public static void Destroy(Object obj)
         {
-            var comp = obj as Component;
-            if (comp != null)
-            {
-                comp.gameObject.m_components.Remove(comp);
-                return;
-            }
             var go = (GameObject)obj;
             Engine.s_objects.RemoveAll(g => g.within(go));
             go.m_destroyed = true;
@@ -176,9 +171,5 @@ namespace UnityEngine
             }
         }
 
-        internal bool alive
-        {
-            get { return gameObject.activeInHierarchy && gameObject.m_components.Contains(this); }
-        }
     }
 }
