@@ -43,7 +43,7 @@ namespace UnityEngine
         {
             Time.time = s_frame++ * Step;
             Time.deltaTime = Step;
-            var behaviours = s_objects.SelectMany(g => g.m_components.OfType<MonoBehaviour>()).ToList();
+            var behaviours = allBehaviours();
             foreach (var mb in behaviours.Where(b => b.m_state == 1 && b.gameObject.activeInHierarchy))
             {
                 mb.m_state = 2;
@@ -74,7 +74,7 @@ namespace UnityEngine
         {
             if (!s_playing)
                 return;
-            foreach (var mb in s_objects.SelectMany(g => g.m_components.OfType<MonoBehaviour>()).ToList())
+            foreach (var mb in allBehaviours())
             {
                 if (mb.m_state == 0 && mb.gameObject.activeInHierarchy)
                 {
@@ -82,6 +82,11 @@ namespace UnityEngine
                     mb.call("Awake");
                 }
             }
+        }
+
+        static List<MonoBehaviour> allBehaviours()
+        {
+            return s_objects.SelectMany(g => g.m_components.OfType<MonoBehaviour>()).ToList();
         }
 
         internal static Coroutine start(MonoBehaviour owner, IEnumerator routine)
