@@ -98,8 +98,10 @@ public class ConfigManager : MonoBehaviour
                     continue;
 
                 var oneLine = raw[i];
-                // A non-blank line with no tab gives -1 here and makes Substring throw.
+                // A line with no tab, such as a blank line saved with CRLF, is skipped too.
                 int split = oneLine.IndexOf("\t");
+                if (split < 0)
+                    continue;
                 string key = oneLine.Substring(0, split);
                 string value = oneLine.Substring(split + 1);
                 // A repeated key keeps only its last row.

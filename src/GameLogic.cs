@@ -69,8 +69,7 @@ public class GameLogic : MonoInjected
             if (counter == 12)
                 FireEvent("earth");
 
-            // The loop keeps running after the game ends, since the coroutine is never stopped
-            // here.
+            // GameEnd stops this loop.
             if(counter==16)
                 GameEnd();
         }
@@ -89,5 +88,6 @@ public class GameLogic : MonoInjected
     {
         game.SetActive(false);
         end.SetActive(true);
+        StopCoroutine(crtGDUpdate);
     }
 }

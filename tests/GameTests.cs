@@ -130,6 +130,19 @@ public class GameTests
         Assert.Equal("方舟号离开了地球。\n船员们在冷冻舱中沉睡。", s.gameData.GetEvent("start").desc);
         Assert.Equal("不开护盾,\n直接穿过去。", s.gameData.GetOption("o4").desc);
         Assert.Null(s.cfgMgr.GetDataByName<EventVO>("NoSuchVO"));
+
+        // A table saved with CRLF and a blank line still loads.
+        var crlf = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "CrlfVO.txt");
+        File.WriteAllText(crlf, "n1\t{\"id\":\"n1\",\"desc\":\"甲\"}\r\n\r\nn2\t{\"id\":\"n2\",\"desc\":\"乙\"}\r\n");
+        try
+        {
+            s.cfgMgr.LoadConfig();
+        }
+        finally
+        {
+            File.Delete(crlf);
+        }
+        Assert.Equal(new[] { "甲", "乙" }, s.cfgMgr.GetDataByName<NoticeVO>("CrlfVO").Select(n => n.desc));
     }
 
     [Fact]

@@ -17,7 +17,7 @@ namespace UnityEngine
         public const float Step = 0.02f;
 
         internal static List<GameObject> s_objects = new List<GameObject>();
-        static List<Coroutine> s_routines = new List<Coroutine>();
+        internal static List<Coroutine> s_routines = new List<Coroutine>();
         static bool s_playing;
         static int s_frame;
 
@@ -55,7 +55,7 @@ namespace UnityEngine
             {
                 if (!routine.m_owner.gameObject.activeInHierarchy)
                     s_routines.Remove(routine);
-                else if (Time.time >= routine.m_wake - 0.001f)
+                else if (s_routines.Contains(routine) && Time.time >= routine.m_wake - 0.001f)
                     resume(routine);
             }
         }

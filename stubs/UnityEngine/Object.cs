@@ -154,6 +154,11 @@ namespace UnityEngine
             return Engine.start(this, routine);
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            Engine.s_routines.Remove(routine);
+        }
+
         /// <summary>
         /// Calls Awake, Start or Update as the engine finds them: by name, private or protected,
         /// on the script or the classes it derives from.
