@@ -50,8 +50,8 @@ namespace UnityEngine
                 map[comp] = copy;
             }
             Engine.s_objects.Add(clone);
-            foreach (var child in Engine.s_objects.Where(g => g.transform.parent == original.transform).ToList())
-                cloneTree(child, map);
+            foreach (var child in original.transform.children())
+                cloneTree(child.gameObject, map);
             return clone;
         }
 
@@ -138,7 +138,7 @@ namespace UnityEngine
             return children()[index];
         }
 
-        List<Transform> children()
+        internal List<Transform> children()
         {
             return Engine.s_objects.Where(g => g.transform.parent == this).Select(g => g.transform).ToList();
         }
@@ -175,6 +175,5 @@ namespace UnityEngine
                 }
             }
         }
-
     }
 }
