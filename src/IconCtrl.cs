@@ -24,6 +24,6 @@ public class IconCtrl : MonoInjected
         if (fVal > 1)
             fVal = 1f;
         imgFill.fillAmount = fVal;
-        txtTab.text = string.Format("{0}%", (int)(100 * fVal)); ;
+        txtTab.text = string.Format("{0}%", (int)(100 * fVal));
     }
 }
